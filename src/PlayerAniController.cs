@@ -7,6 +7,7 @@ using UnityEngine;
 public class PlayerAniController : MonoBehaviour {
 	public enum PlayerType{
 		Shark,
+		Dinosaur,
 	}
 	public PlayerType CurrentPlayerType;
 	public AudioClip[] BigActions;

@@ -1,0 +1,23 @@
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Each test starts on an empty engine with the game's counters at their start.</summary>
+public abstract class GameTest
+{
+	protected GameTest()
+	{
+		EngineHost.Reset();
+		Random.InitState(1);
+		PlayerPrefsKey.IsMouseOverUI = false;
+		PlayerPrefsKey.IsMouseOveUGUI = false;
+		PlayerPrefsKey.GameSceneAdsShowNum = 0;
+		PlayerPrefsKey.GameSceneAdsShowNumMax = 3;
+	}
+
+	protected static void Frame()
+	{
+		EngineHost.Frame(GameSceneBuilder.FrameTime);
+	}
+}
