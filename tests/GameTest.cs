@@ -1,3 +1,4 @@
+using System;
 using UnityEngine;
 using Xunit;
 
@@ -9,7 +10,7 @@ public abstract class GameTest
 	protected GameTest()
 	{
 		EngineHost.Reset();
-		Random.InitState(1);
+		UnityEngine.Random.InitState(1);
 		PlayerPrefsKey.IsMouseOverUI = false;
 		PlayerPrefsKey.IsMouseOveUGUI = false;
 		PlayerPrefsKey.GameSceneAdsShowNum = 0;
@@ -19,5 +20,19 @@ public abstract class GameTest
 	protected static void Frame()
 	{
 		EngineHost.Frame(GameSceneBuilder.FrameTime);
+	}
+
+	/// <summary>Runs frames until done holds or the time is up; tells whether it holds.</summary>
+	protected static bool RunUntil(Func<bool> done, float seconds)
+	{
+		for (float t = 0f; t < seconds && !done(); t += GameSceneBuilder.FrameTime) {
+			Frame();
+		}
+		return done();
+	}
+
+	protected static T Add<T>() where T : Component, new()
+	{
+		return new GameObject(typeof(T).Name).AddComponent<T>();
 	}
 }
