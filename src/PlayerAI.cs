@@ -328,8 +328,6 @@ public class PlayerAI : MonoBehaviour
 	void JumpUpdate()
 	{
 		SetRotate ();
-		// Position moves twice per frame here, so the jump travels at twice moveSpeed.
-		transform.position += transform.forward * moveSpeed * Time.deltaTime;
 		float tempDist = Vector3.Distance (transform.position, TargetPos);
 		if (IsJumpBack == true) {
 			PlayerAni.SetFloat ("MoveSpeed", moveLerpSpeed);

@@ -45,8 +45,8 @@ public class PlayerAniController : MonoBehaviour {
 	}
 	void Start()
 	{
-		// Swipe threshold scales with screen width: at 480 pixels it is 80, at 1920 it is 20.
-		MoveDistance = 38400f / Screen.width;
+		// Swipe threshold grows with screen width: at 480 pixels it is 80, at 1920 it is 320.
+		MoveDistance = Screen.width / 6f;
 		playerAni.enabled = true;
 		EnterScreen ();
 	}
@@ -273,9 +273,9 @@ public class PlayerAniController : MonoBehaviour {
 		playerAni.SetInteger ("TouchType", type);
 		repeatSet.currentState = RepeatStateMachine.AnimalsStates.PlayAction;
 		if (type != GetCurrentPartsType ()) {
-			if (type == 7) {
-				// The vertical swipe (7) uses the last clip, since 7 has no slot of its own; other
-				// types use index type - 1.
+			if (type == 8) {
+				// The Leg tap (8) uses the last clip, since 8 has no slot of its own; other types
+				// use index type - 1.
 				PlayAudio (TouchActions [TouchActions.Length - 1]);
 			} else {
 				PlayAudio (TouchActions [type - 1]);
