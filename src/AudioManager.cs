@@ -86,7 +86,8 @@ public class AudioManager : MonoBehaviour
 
 	public void PlayEatMusic()
 	{
-		if (!(MusicAudioSet.clip == EatMusic))
+		// A fade in progress is judged by the clip it is heading to.
+		if (!((IsFadeOut ? CurrenClip : MusicAudioSet.clip) == EatMusic))
 		{
 			// With RepeatState set, the clip is swapped with no fade.
 			if (PlayerPrefsKey.RepeatState)
@@ -103,7 +104,7 @@ public class AudioManager : MonoBehaviour
 
 	public void PlayBGMusic()
 	{
-		if (!(MusicAudioSet.clip == BGMusic))
+		if (!((IsFadeOut ? CurrenClip : MusicAudioSet.clip) == BGMusic))
 		{
 			if (PlayerPrefsKey.RepeatState)
 			{
