@@ -49,7 +49,7 @@ public static class Program
 		Console.WriteLine("   " + AI.CurrentState + " at " + player.transform.position);
 
 		GameSceneBuilder.Run(10.1f);
-		Console.WriteLine("6. After 10 s idle: " + AI.CurrentState);
+		Console.WriteLine("6. After 10 s idle: " + AI.CurrentState + " (a patrol swims as Target)");
 		RunUntil(() => AI.CurrentState == PlayerAI.ActionState.Idle, 60f);
 		Console.WriteLine("   back to " + AI.CurrentState + " at " + player.transform.position);
 

@@ -186,6 +186,7 @@ public class MainScreenTests : GameTest
 		GameObject first = scene.Food.Fishes[0];
 		Frame();
 		Assert.Equal(PlayerAI.ActionState.Eat, AI.CurrentState);
+		Assert.True(first.transform.position.y < 2f);
 		Assert.True(RunUntil(() => scene.Food.Fishes.Count == 0, 30f));
 		GameSceneBuilder.Run(5f);
 		Assert.False(first);

@@ -47,7 +47,6 @@ namespace UnityEngine
 
 	public enum TextAnchor
 	{
-		UpperCenter,
 		LowerCenter,
 	}
 
@@ -422,11 +421,12 @@ namespace UnityEngine
 		public Sprite sprite;
 	}
 
+	/// <summary>No mesh: blend shape weights are kept and read back.</summary>
 	public class SkinnedMeshRenderer : Component
 	{
-		float[] weights = new float[8];
+		Dictionary<int, float> weights = new Dictionary<int, float>();
 
-		public float GetBlendShapeWeight(int index) { return weights[index]; }
+		public float GetBlendShapeWeight(int index) { return weights.TryGetValue(index, out float w) ? w : 0f; }
 		public void SetBlendShapeWeight(int index, float value) { weights[index] = value; }
 	}
 }
