@@ -129,6 +129,15 @@ public class GameSceneBuilder
 		}
 	}
 
+	/// <summary>Runs frames until done holds or the time is up; tells whether it holds.</summary>
+	public static bool RunUntil(System.Func<bool> done, float seconds)
+	{
+		for (float t = 0f; t < seconds && !done(); t += FrameTime) {
+			EngineHost.Frame(FrameTime);
+		}
+		return done();
+	}
+
 	/// <summary>Where a part of the animal is on the screen.</summary>
 	public Vector3 ScreenOf(string part)
 	{

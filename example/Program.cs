@@ -45,30 +45,30 @@ public static class Program
 		GameSceneBuilder.Touch(new Vector3(60f, 700f, 0f), new Vector3(60f, 700f, 0f));
 		Vector3 target = scene.MainCamera.ScreenToWorldPoint(new Vector3(60f, 700f, 3.5f));
 		Console.WriteLine("5. Tap the water at " + target + ": " + AI.CurrentState);
-		RunUntil(() => AI.CurrentState == PlayerAI.ActionState.Idle, 20f);
+		GameSceneBuilder.RunUntil(() => AI.CurrentState == PlayerAI.ActionState.Idle, 20f);
 		Console.WriteLine("   " + AI.CurrentState + " at " + player.transform.position);
 
 		GameSceneBuilder.Run(10.1f);
 		Console.WriteLine("6. After 10 s idle: " + AI.CurrentState + " (a patrol swims as Target)");
-		RunUntil(() => AI.CurrentState == PlayerAI.ActionState.Idle, 60f);
+		GameSceneBuilder.RunUntil(() => AI.CurrentState == PlayerAI.ActionState.Idle, 60f);
 		Console.WriteLine("   back to " + AI.CurrentState + " at " + player.transform.position);
 
 		scene.Food.AddFood();
 		scene.Food.AddFood();
 		GameSceneBuilder.Run(0.1f);
 		Console.WriteLine("7. Two foods dropped: " + AI.CurrentState + ", food in the water " + scene.Food.Fishes.Count);
-		RunUntil(() => scene.Audio.MusicAudioSet.clip == scene.Audio.EatMusic, 10f);
+		GameSceneBuilder.RunUntil(() => scene.Audio.MusicAudioSet.clip == scene.Audio.EatMusic, 10f);
 		Console.WriteLine("   music " + scene.Audio.MusicAudioSet.clip.name);
-		RunUntil(() => scene.Food.Fishes.Count == 0, 60f);
+		GameSceneBuilder.RunUntil(() => scene.Food.Fishes.Count == 0, 60f);
 		Console.WriteLine("   eaten: Eat " + Ani.GetBool("Eat") + ", Eat2 " + Ani.GetBool("Eat2") + ", clip "
 			+ player.AudioSet.clip.name + ", one-shot " + (player.AudioSet.oneShotClip ? player.AudioSet.oneShotClip.name : "none"));
-		RunUntil(() => scene.Audio.MusicAudioSet.clip == scene.Audio.BGMusic, 10f);
+		GameSceneBuilder.RunUntil(() => scene.Audio.MusicAudioSet.clip == scene.Audio.BGMusic, 10f);
 		Console.WriteLine("   music " + scene.Audio.MusicAudioSet.clip.name);
 
 		scene.OutDoor.ClickRepeat();
 		Console.WriteLine("8. Repeat on: saved " + PlayerPrefsKey.RepeatState + ", music playing "
 			+ scene.Audio.MusicAudioSet.isPlaying + ", " + AI.CurrentState);
-		RunUntil(() => AI.CurrentState == PlayerAI.ActionState.Idle, 20f);
+		GameSceneBuilder.RunUntil(() => AI.CurrentState == PlayerAI.ActionState.Idle, 20f);
 		GameSceneBuilder.Run(2f);
 		Console.WriteLine("   " + AI.CurrentState + " at " + player.transform.position + ", yaw " + player.transform.rotation.eulerAngles.y);
 		float[] voice = new float[16000];
@@ -79,10 +79,10 @@ public static class Program
 		Console.WriteLine("   speaking a second into the microphone");
 		GameSceneBuilder.Run(0.5f);
 		Console.WriteLine("   Listen " + Ani.GetBool("Listen") + ", Speak " + Ani.GetBool("Speak"));
-		RunUntil(() => Ani.GetBool("Speak"), 5f);
+		GameSceneBuilder.RunUntil(() => Ani.GetBool("Speak"), 5f);
 		Console.WriteLine("   Listen " + Ani.GetBool("Listen") + ", Speak " + Ani.GetBool("Speak") + ", clip "
 			+ player.AudioSet.clip.name + " of " + player.AudioSet.clip.length + " s at pitch " + player.AudioSet.pitch);
-		RunUntil(() => !Ani.GetBool("Speak"), 5f);
+		GameSceneBuilder.RunUntil(() => !Ani.GetBool("Speak"), 5f);
 		Console.WriteLine("   Speak " + Ani.GetBool("Speak") + ", pitch " + player.AudioSet.pitch);
 		scene.OutDoor.ClickRepeat();
 		Console.WriteLine("   Repeat off: saved " + PlayerPrefsKey.RepeatState + ", music " + scene.Audio.MusicAudioSet.clip.name
@@ -93,12 +93,5 @@ public static class Program
 	{
 		return "EnterTouch " + Ani.GetBool("EnterTouch") + ", TouchType " + Ani.GetInteger("TouchType")
 			+ ", clip " + scene.Player.AudioSet.clip.name;
-	}
-
-	static void RunUntil(Func<bool> done, float seconds)
-	{
-		for (float t = 0f; t < seconds && !done(); t += GameSceneBuilder.FrameTime) {
-			EngineHost.Frame(GameSceneBuilder.FrameTime);
-		}
 	}
 }

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using Xunit;
 
@@ -20,15 +19,6 @@ public abstract class GameTest
 	protected static void Frame()
 	{
 		EngineHost.Frame(GameSceneBuilder.FrameTime);
-	}
-
-	/// <summary>Runs frames until done holds or the time is up; tells whether it holds.</summary>
-	protected static bool RunUntil(Func<bool> done, float seconds)
-	{
-		for (float t = 0f; t < seconds && !done(); t += GameSceneBuilder.FrameTime) {
-			Frame();
-		}
-		return done();
 	}
 
 	protected static T Add<T>() where T : Component, new()

@@ -152,7 +152,7 @@ public class MainScreenTests : GameTest
 		Tap("Belly");
 		Assert.Equal(PlayerAI.ActionState.Idle, AI.CurrentState);
 		GameSceneBuilder.Touch(water, water);
-		Assert.True(RunUntil(() => AI.CurrentState == PlayerAI.ActionState.Idle, 20f));
+		Assert.True(GameSceneBuilder.RunUntil(() => AI.CurrentState == PlayerAI.ActionState.Idle, 20f));
 		water.z = 3.5f;
 		Assert.True(Vector3.Distance(scene.MainCamera.ScreenToWorldPoint(water), scene.Player.transform.position) <= 1f);
 	}
@@ -170,7 +170,7 @@ public class MainScreenTests : GameTest
 		Frame();
 		Assert.Equal(3f * GameSceneBuilder.FrameTime, Vector3.Distance(before, scene.Player.transform.position), 3);
 		float top = 0f;
-		Assert.True(RunUntil(() => {
+		Assert.True(GameSceneBuilder.RunUntil(() => {
 			top = Mathf.Max(top, scene.Player.transform.position.y);
 			return AI.CurrentState == PlayerAI.ActionState.Idle;
 		}, 60f));
@@ -187,7 +187,7 @@ public class MainScreenTests : GameTest
 		Frame();
 		Assert.Equal(PlayerAI.ActionState.Eat, AI.CurrentState);
 		Assert.True(first.transform.position.y < 2f);
-		Assert.True(RunUntil(() => scene.Food.Fishes.Count == 0, 30f));
+		Assert.True(GameSceneBuilder.RunUntil(() => scene.Food.Fishes.Count == 0, 30f));
 		GameSceneBuilder.Run(5f);
 		Assert.False(first);
 		Assert.True(Ani.GetBool("Eat"));
@@ -202,12 +202,12 @@ public class MainScreenTests : GameTest
 		scene.Player.transform.position = new Vector3(0f, 0f, 12f);
 		scene.Food.AddFood();
 		scene.Food.AddFood();
-		Assert.True(RunUntil(() => Music.clip == scene.Audio.EatMusic, 5f));
+		Assert.True(GameSceneBuilder.RunUntil(() => Music.clip == scene.Audio.EatMusic, 5f));
 		while (scene.Food.Fishes.Count > 0 && Time.time < 60f) {
 			Frame();
 			Assert.Same(scene.Audio.EatMusic, Music.clip);
 		}
-		Assert.True(RunUntil(() => Music.clip == scene.Audio.BGMusic, 5f));
+		Assert.True(GameSceneBuilder.RunUntil(() => Music.clip == scene.Audio.BGMusic, 5f));
 	}
 
 	[Fact]
@@ -220,17 +220,17 @@ public class MainScreenTests : GameTest
 		Assert.True(PlayerPrefsKey.RepeatState);
 		Assert.False(Music.isPlaying);
 		Assert.Equal(PlayerAI.ActionState.Repeat, AI.CurrentState);
-		Assert.True(RunUntil(() => AI.CurrentState == PlayerAI.ActionState.Idle, 20f));
+		Assert.True(GameSceneBuilder.RunUntil(() => AI.CurrentState == PlayerAI.ActionState.Idle, 20f));
 		Assert.True(Vector3.Distance(new Vector3(0f, -0.8f, 3.5f), scene.Player.transform.position) <= 0.5f);
 		EngineHost.FeedMicrophone(Voice(1f));
 		GameSceneBuilder.Run(0.5f);
 		Assert.True(Ani.GetBool("Listen"));
 		Assert.Equal(0, listenCall);
-		Assert.True(RunUntil(() => Ani.GetBool("Speak"), 2f));
+		Assert.True(GameSceneBuilder.RunUntil(() => Ani.GetBool("Speak"), 2f));
 		Assert.False(Ani.GetBool("Listen"));
 		Assert.Equal(2, listenCall);
 		Assert.True(scene.Player.AudioSet.pitch > 1f);
-		Assert.True(RunUntil(() => !Ani.GetBool("Speak"), 3f));
+		Assert.True(GameSceneBuilder.RunUntil(() => !Ani.GetBool("Speak"), 3f));
 		Assert.Equal(3, listenCall);
 		scene.OutDoor.ClickRepeat();
 		Assert.False(PlayerPrefsKey.RepeatState);

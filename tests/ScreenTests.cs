@@ -283,7 +283,7 @@ public class ScreenTests : GameTest
 		Frame();
 		Frame();
 		Assert.InRange(loading.ProgressBar.value, 0.01f, 0.9f);
-		Assert.True(RunUntil(() => loading.ProgressBar.value == 1f, 2f));
+		Assert.True(GameSceneBuilder.RunUntil(() => loading.ProgressBar.value == 1f, 2f));
 		Assert.Equal("WalkScene", SceneManager.GetActiveScene().name);
 	}
 }
