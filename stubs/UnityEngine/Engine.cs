@@ -19,8 +19,8 @@ namespace UnityEngine
 
 	public static class Screen
 	{
-		public static int width { get; private set; }
-		public static int height { get; private set; }
+		public static int width { get; private set; } = 480;
+		public static int height { get; private set; } = 800;
 		public static int sleepTimeout;
 
 		public static void SetResolution(int w, int h, bool fullscreen)
