@@ -79,7 +79,7 @@ namespace UnityEngine
 				map[component] = c;
 			}
 			foreach (Transform child in source.transform.children) {
-				copy.transform.children.Add(CopyHierarchy(child.gameObject, copy.transform, map).transform);
+				CopyHierarchy(child.gameObject, copy.transform, map);
 			}
 			return copy;
 		}
