@@ -370,14 +370,11 @@ namespace UnityEngine
 
 		internal IEnumerable<Behaviour> Behaviours()
 		{
-			foreach (Component c in gameObject.components) {
-				if (c is Behaviour) {
-					yield return (Behaviour)c;
-				}
-			}
-			foreach (Transform child in children.ToArray()) {
-				foreach (Behaviour b in child.Behaviours()) {
-					yield return b;
+			foreach (GameObject g in EngineHost.Hierarchy(gameObject)) {
+				foreach (Component c in g.components.ToArray()) {
+					if (c is Behaviour) {
+						yield return (Behaviour)c;
+					}
 				}
 			}
 		}
