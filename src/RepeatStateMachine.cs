@@ -74,12 +74,10 @@ public class RepeatStateMachine : MonoBehaviour {
 		}
 	}
 
-	//读取最新的声音
+	// Reads the samples since the last frame and tells whether any is loud.
 	bool ReadLoud (int pos)
 	{
-		int count = (pos - ReadPos + MicClip.samples) % MicClip.samples;
-		float[] data = new float[count];
-		MicClip.GetData (data, ReadPos);
+		float[] data = ReadSince (ReadPos, pos);
 		ReadPos = pos;
 		foreach (float sample in data) {
 			if (Mathf.Abs (sample) >= LoudLevel) {
@@ -89,13 +87,19 @@ public class RepeatStateMachine : MonoBehaviour {
 		return false;
 	}
 
+	// The samples from one position of the looping microphone clip up to another.
+	float[] ReadSince (int from, int pos)
+	{
+		float[] data = new float[(pos - from + MicClip.samples) % MicClip.samples];
+		MicClip.GetData (data, from);
+		return data;
+	}
+
 	void Speak (int pos)
 	{
 		PlayerSet.SetListenState (false);
-		int length = (pos - RecordStart + MicClip.samples) % MicClip.samples;
-		float[] data = new float[length];
-		MicClip.GetData (data, RecordStart);
-		AudioClip clip = AudioClip.Create ("Repeat", length, 1, Frequency, false);
+		float[] data = ReadSince (RecordStart, pos);
+		AudioClip clip = AudioClip.Create ("Repeat", data.Length, 1, Frequency, false);
 		clip.SetData (data, 0);
 		PlayerSet.AudioSet.pitch = SpeakPitch;
 		PlayerSet.SetSpeakState (true);
