@@ -16,7 +16,7 @@ public class AudioManager : MonoBehaviour
 
 	private bool IsFadeOut;
 
-	private AudioClip CurrenClip;
+	private AudioClip CurrentClip;
 
 	private void Awake()
 	{
@@ -35,9 +35,9 @@ public class AudioManager : MonoBehaviour
 			// Lerp only nears 0.1, so 0.11 is the switch threshold; at 60 fps each frame closes
 			// about 3.3% of the gap.
 			MusicAudioSet.volume = Mathf.Lerp(MusicAudioSet.volume, 0.1f, 2f * Time.deltaTime);
-			if (MusicAudioSet.volume <= 0.11f && CurrenClip != null)
+			if (MusicAudioSet.volume <= 0.11f && CurrentClip != null)
 			{
-				MusicAudioSet.clip = CurrenClip;
+				MusicAudioSet.clip = CurrentClip;
 				MusicAudioSet.Play();
 				IsFadeIn = true;
 				IsFadeOut = false;
@@ -76,9 +76,9 @@ public class AudioManager : MonoBehaviour
 		{
 			EnviroAudioSet.Stop();
 			MusicAudioSet.Stop();
-			if ((bool)CurrenClip)
+			if (CurrentClip != null)
 			{
-				MusicAudioSet.clip = CurrenClip;
+				MusicAudioSet.clip = CurrentClip;
 			}
 			MusicAudioSet.volume = 1f;
 		}
@@ -87,7 +87,7 @@ public class AudioManager : MonoBehaviour
 	public void PlayEatMusic()
 	{
 		// A fade in progress is judged by the clip it is heading to.
-		if (!((IsFadeOut ? CurrenClip : MusicAudioSet.clip) == EatMusic))
+		if ((IsFadeOut ? CurrentClip : MusicAudioSet.clip) != EatMusic)
 		{
 			// With RepeatState set, the clip is swapped with no fade.
 			if (PlayerPrefsKey.RepeatState)
@@ -95,16 +95,16 @@ public class AudioManager : MonoBehaviour
 				MusicAudioSet.clip = EatMusic;
 				return;
 			}
-			// Fades out first; Update then switches to CurrenClip and fades back in.
+			// Fades out first; Update then switches to CurrentClip and fades back in.
 			IsFadeOut = true;
 			IsFadeIn = false;
-			CurrenClip = EatMusic;
+			CurrentClip = EatMusic;
 		}
 	}
 
 	public void PlayBGMusic()
 	{
-		if (!((IsFadeOut ? CurrenClip : MusicAudioSet.clip) == BGMusic))
+		if ((IsFadeOut ? CurrentClip : MusicAudioSet.clip) != BGMusic)
 		{
 			if (PlayerPrefsKey.RepeatState)
 			{
@@ -113,7 +113,7 @@ public class AudioManager : MonoBehaviour
 			}
 			IsFadeOut = true;
 			IsFadeIn = false;
-			CurrenClip = BGMusic;
+			CurrentClip = BGMusic;
 		}
 	}
 }
