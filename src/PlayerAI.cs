@@ -130,7 +130,7 @@ public class PlayerAI : MonoBehaviour
 		// Both press and release are checked against the UI flags, so a press that starts or ends
 		// on a UI element never becomes a swim target.
 		if (Input.GetMouseButtonDown (0) || Input.GetMouseButtonUp (0)) {
-			if (PlayerPrefsKey.IsMouseOverUI || PlayerPrefsKey.IsMouseOveUGUI) {
+			if (PlayerPrefsKey.IsMouseOverUI || PlayerPrefsKey.IsMouseOverUGUI) {
 				return;
 			}
 		}

@@ -15,7 +15,7 @@ public class PlayerAniController : MonoBehaviour {
 	public AudioSource AudioSet;
 	public SkinnedMeshRenderer BlendShapes;
 	public Transform PlayerPos;
-	Quaternion startRatate;
+	Quaternion startRotate;
 	[HideInInspector]
 	public Animator playerAni;
 	Vector3 TouchBegin;
@@ -41,7 +41,7 @@ public class PlayerAniController : MonoBehaviour {
 		repeatSet = gameObject.GetComponent<RepeatStateMachine> ();
 		repeatSet.currentState = RepeatStateMachine.AnimalsStates.PlayAction;
 		startPosition = transform.localPosition;
-		startRatate = transform.localRotation;
+		startRotate = transform.localRotation;
 	}
 	void Start()
 	{
@@ -67,7 +67,7 @@ public class PlayerAniController : MonoBehaviour {
 				return;
 			}
 		}
-		if (PlayerPrefsKey.IsMouseOveUGUI) {
+		if (PlayerPrefsKey.IsMouseOverUGUI) {
 			return;
 		}
 		//判断输入
@@ -234,7 +234,7 @@ public class PlayerAniController : MonoBehaviour {
 	public void ResetPlayerStartPos()
 	{
 		gameObject.transform.localPosition = startPosition;
-		gameObject.transform.localRotation = startRatate;
+		gameObject.transform.localRotation = startRotate;
 	}
 
 	public void ResetPlayerIdlePos()

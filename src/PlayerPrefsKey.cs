@@ -7,7 +7,7 @@ using UnityEngine;
 /// </summary>
 public static class PlayerPrefsKey {
 	public static bool IsMouseOverUI;
-	public static bool IsMouseOveUGUI;
+	public static bool IsMouseOverUGUI;
 	public static int GameSceneAdsShowNum = 0;
 	public static int GameSceneAdsShowNumMax = 3;
 	public static event Action OnCoinChange;

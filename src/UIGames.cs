@@ -19,7 +19,7 @@ public class UIGames : MonoBehaviour
 	public void ExitGames()
 	{
 		// Ignored while the pointer is over a uGUI element, including when triggered by Escape.
-		if (PlayerPrefsKey.IsMouseOveUGUI)
+		if (PlayerPrefsKey.IsMouseOverUGUI)
 		{
 			return;
 		}
@@ -69,7 +69,7 @@ public class UIGames : MonoBehaviour
 
 	public void SelectGames(string number)
 	{
-		if (!PlayerPrefsKey.IsMouseOveUGUI)
+		if (!PlayerPrefsKey.IsMouseOverUGUI)
 		{
 			LoadingPanel.SetActive(true);
 			// The button's string is used as the scene name; the loading panel is shown before the

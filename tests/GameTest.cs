@@ -11,7 +11,7 @@ public abstract class GameTest
 		EngineHost.Reset();
 		UnityEngine.Random.InitState(1);
 		PlayerPrefsKey.IsMouseOverUI = false;
-		PlayerPrefsKey.IsMouseOveUGUI = false;
+		PlayerPrefsKey.IsMouseOverUGUI = false;
 		PlayerPrefsKey.GameSceneAdsShowNum = 0;
 		PlayerPrefsKey.GameSceneAdsShowNumMax = 3;
 	}

@@ -256,10 +256,10 @@ public class ScreenTests : GameTest
 		Frame();
 		Assert.True(ads.IsBannerShown);
 		Assert.Equal(1f, Time.timeScale);
-		PlayerPrefsKey.IsMouseOveUGUI = true;
+		PlayerPrefsKey.IsMouseOverUGUI = true;
 		games.SelectGames("Fishing");
 		Assert.False(games.LoadingPanel.activeSelf);
-		PlayerPrefsKey.IsMouseOveUGUI = false;
+		PlayerPrefsKey.IsMouseOverUGUI = false;
 		games.SelectGames("Fishing");
 		Assert.True(games.LoadingPanel.activeSelf);
 		GameSceneBuilder.Run(1f);
