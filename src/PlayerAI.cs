@@ -24,7 +24,7 @@ public class PlayerAI : MonoBehaviour
 	public Transform PlayerPos;
 
 	[Header("GameObject")]
-	GameObject AirLen;
+	GameObject AirLens;
 
 	[SerializeField]
 	bool IsRepeat;
@@ -36,7 +36,7 @@ public class PlayerAI : MonoBehaviour
 	private Vector3 TargetPos = Vector3.zero;
 	private float IdleTime = 0;
 	bool LookAtCamera = false;
-	private Vector3 egle = Vector3.zero;
+	private Vector3 euler = Vector3.zero;
 	float rotateIdleSpeed = 2;
 	float rotateIdleSpeed2 = 0.1f;
 	float angle = 180;
@@ -77,8 +77,8 @@ public class PlayerAI : MonoBehaviour
 	}
 	// Use this for initialization
 	void Start () {
-		if (AirLen == null) {
-			AirLen = Camera.main.transform.Find ("AirLens").gameObject;
+		if (AirLens == null) {
+			AirLens = Camera.main.transform.Find ("AirLens").gameObject;
 		}
 		IsRepeat = PlayerPrefsKey.RepeatState;
 	}
@@ -175,20 +175,20 @@ public class PlayerAI : MonoBehaviour
 		// Turn speed ramps slowly from 0.1 toward 2, so the animal eases upright instead of
 		// snapping when it stops.
 		rotateIdleSpeed2 = Mathf.Lerp (rotateIdleSpeed2, rotateIdleSpeed, 0.1f * Time.deltaTime);
-		egle = transform.localRotation.eulerAngles;
-		egle.x = Mathf.LerpAngle (egle.x, 0, rotateIdleSpeed2 * Time.deltaTime);
-		egle.z = Mathf.LerpAngle (egle.z, 0, rotateIdleSpeed2 * Time.deltaTime);
+		euler = transform.localRotation.eulerAngles;
+		euler.x = Mathf.LerpAngle (euler.x, 0, rotateIdleSpeed2 * Time.deltaTime);
+		euler.z = Mathf.LerpAngle (euler.z, 0, rotateIdleSpeed2 * Time.deltaTime);
 		if (IsRepeat == true) {
 			// Repeat mode keeps the yaw within 25 degrees of 180 so the animal stays facing the
 			// camera; otherwise it may drift 45 degrees either way.
-			angle = Mathf.Clamp (egle.y, 155, 205);
+			angle = Mathf.Clamp (euler.y, 155, 205);
 		} else {
-			angle = Mathf.Clamp (egle.y, 135, 225);
+			angle = Mathf.Clamp (euler.y, 135, 225);
 		}
 		if (LookAtCamera == true) {
-			egle.y = Mathf.LerpAngle (egle.y, angle, rotateIdleSpeed2 * Time.deltaTime);
+			euler.y = Mathf.LerpAngle (euler.y, angle, rotateIdleSpeed2 * Time.deltaTime);
 		}
-		transform.rotation = Quaternion.Euler (egle.x, egle.y, egle.z);
+		transform.rotation = Quaternion.Euler (euler.x, euler.y, euler.z);
 		IdleTime += Time.deltaTime;
 		// An idle behaviour is picked every 10 seconds, never in repeat mode and never while a
 		// Talk animation plays or is next.
@@ -222,8 +222,8 @@ public class PlayerAI : MonoBehaviour
 		float tz = Random.Range (3.5f, 12f);//游动的范围
 		// The upper height limit grows with depth: z 3.5 allows y up to 0.65, z 12 allows about
 		// 3.8, so far targets may sit higher.
-		float verticalMin = 0.65f + (tz - 3.5f) * 0.37f;
-		float ty = Random.Range(-1.0f, verticalMin);
+		float verticalMax = 0.65f + (tz - 3.5f) * 0.37f;
+		float ty = Random.Range(-1.0f, verticalMax);
 		float tx = Random.Range (-5.0f, 5f);
 		LookAtCamera = false;
 		TargetPos.Set (tx, ty, tz);
@@ -340,8 +340,8 @@ public class PlayerAI : MonoBehaviour
 				IsJumpBack = true;
 
 				float tz = Random.Range (3.5f, 12f);
-				float verticalMin = 0.65f + (tz - 3.5f) * 0.37f;
-				float ty = Random.Range(-1.0f, verticalMin);
+				float verticalMax = 0.65f + (tz - 3.5f) * 0.37f;
+				float ty = Random.Range(-1.0f, verticalMax);
 				float tx = Random.Range (-5.0f, 5f);
 				TargetPos.Set (tx, ty, tz);
 			} else {
@@ -389,8 +389,8 @@ public class PlayerAI : MonoBehaviour
 		transform.position = PlayVec;
 		//判断角色
 		if (transform.position.z <= 1.5f && transform.position.x >= -0.5f && transform.position.x <= 0.5f) {
-			if (AirLen.activeSelf == false) {
-				AirLen.SetActive (true);
+			if (AirLens.activeSelf == false) {
+				AirLens.SetActive (true);
 				PlayerSet.PlayAudio (WaterClip, true, false);
 			}
 		}
@@ -500,9 +500,9 @@ public class PlayerAI : MonoBehaviour
 	{
 		// Turns toward TargetPos at rotateSpeed, which each state sets, and then levels the roll.
 		transform.rotation = Quaternion.Lerp (transform.rotation, Quaternion.LookRotation (TargetPos -transform.position), rotateSpeed * Time.deltaTime);
-		egle = transform.rotation.eulerAngles;
-		egle.z = Mathf.LerpAngle (egle.z, 0, rotateSpeed * Time.deltaTime);
-		transform.rotation = Quaternion.Euler (egle.x, egle.y, egle.z);
+		euler = transform.rotation.eulerAngles;
+		euler.z = Mathf.LerpAngle (euler.z, 0, rotateSpeed * Time.deltaTime);
+		transform.rotation = Quaternion.Euler (euler.x, euler.y, euler.z);
 	}
 	//响应复读机
 	void OnRepeatCall(object e,int type)
