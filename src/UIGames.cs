@@ -8,7 +8,7 @@ public class UIGames : MonoBehaviour
 
 	private void Start()
 	{
-		if ((bool)MobileAdsManager.Instance)
+		if (MobileAdsManager.Instance)
 		{
 			MobileAdsManager.Instance.ShowBannerAds(TextAnchor.LowerCenter);
 		}
@@ -89,7 +89,7 @@ public class UIGames : MonoBehaviour
 	private void OnDestroy()
 	{
 		// Unity's bool check skips this when the ad manager object is already destroyed.
-		if ((bool)MobileAdsManager.Instance)
+		if (MobileAdsManager.Instance)
 		{
 			MobileAdsManager.Instance.HideBannerAds();
 		}

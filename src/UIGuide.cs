@@ -8,7 +8,7 @@ public class UIGuide : MonoBehaviour
 
 	private int CurrentStep;
 
-	private string[] GuidePoints = new string[3]
+	private string[] GuidePoints = new string[]
 	{
 		"Clicking this button will switch to the repeat mode. In the repeat mode, the dinosaur will repeat what your said.",
 		"Click this button to enter the tour mode, which will hide other buttons.",
@@ -55,7 +55,7 @@ public class UIGuide : MonoBehaviour
 
 	public void Skip()
 	{
-		base.gameObject.SetActive(false);
+		gameObject.SetActive(false);
 		if (MobileAdsManager.Instance != null)
 		{
 			// The banner only appears after the guide is closed.

@@ -16,6 +16,6 @@ public class UIMoreGames : MonoBehaviour
 
 	private void WaitToCloseMoreApp()
 	{
-		base.gameObject.SetActive(false);
+		gameObject.SetActive(false);
 	}
 }

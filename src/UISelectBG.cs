@@ -24,21 +24,21 @@ public class UISelectBG : MonoBehaviour
 	{
 		// When a scene object tagged BG exists, its renderer replaces the one set in the
 		// inspector.
-		GameObject gameObject = GameObject.FindGameObjectWithTag("BG");
-		if ((bool)gameObject)
+		GameObject bgObject = GameObject.FindGameObjectWithTag("BG");
+		if (bgObject != null)
 		{
-			SpriteBG = gameObject.GetComponent<SpriteRenderer>();
+			SpriteBG = bgObject.GetComponent<SpriteRenderer>();
 		}
 		// DefaultIndex applies only until a choice is saved; the index must fit SpritePath or
 		// SpriteSet, whichever mode is in use.
-		int @int = PlayerPrefs.GetInt("BGIndex", DefaultIndex);
+		int index = PlayerPrefs.GetInt("BGIndex", DefaultIndex);
 		if (IsDynamicLoading)
 		{
-			SpriteBG.sprite = Resources.Load(SpritePath[@int], typeof(Sprite)) as Sprite;
+			SpriteBG.sprite = Resources.Load(SpritePath[index], typeof(Sprite)) as Sprite;
 		}
 		else
 		{
-			SpriteBG.sprite = SpriteSet[@int];
+			SpriteBG.sprite = SpriteSet[index];
 		}
 	}
 
